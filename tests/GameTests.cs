@@ -1,0 +1,191 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test plays the scene that the host builds, through the host's actions.
+public class GameTests
+{
+	readonly StringWriter log = new StringWriter();
+
+	public GameTests()
+	{
+		Console.SetOut(log);
+		PlayerPrefs.DeleteAll();
+		FB.IsLoggedIn = false;
+		LeaderboardServer.best.Clear();
+		Environment.SetEnvironmentVariable("FB_USER_NAME", "Ada Lovelace");
+		Host.Build();
+	}
+
+	static GameObject Named(string name) => GameObject.all.Find(g => g.name == name);
+	static string Text(string name) => Named(name).GetComponent<Text>().text;
+	static bool Muted(string name) => Named(name).GetComponent<AudioSource>().mute;
+	static FacebookManager Fb => (FacebookManager)UnityEngine.Object.FindObjectOfType(typeof(FacebookManager));
+
+	[Fact]
+	public void Job1_StartInitsFacebookKeepsOneGuestNameAndResumesTheTimer()
+	{
+		Assert.Contains("FB.Init completed", log.ToString());
+		string guest = PlayerPrefs.GetString("Username");
+		Assert.Matches("^Guest[1-9][0-9]{0,3}$", guest);
+		Assert.Equal(0, Fb.bonuscoinTimer);
+		PlayerPrefs.SetFloat("BonusCoinTimer", 42.5f);
+		Host.Build();
+		Assert.Equal(guest, PlayerPrefs.GetString("Username"));
+		Assert.Equal(42.5f, Fb.bonuscoinTimer);
+	}
+
+	[Theory]
+	[InlineData("LoginScene")]
+	[InlineData("ReskinUI")]
+	public void Jobs2And13_LoginAddsCoinsAndMovesOnToTheMainMenu(string from)
+	{
+		Assert.Contains("Analytics screen: Login", log.ToString());
+		Host.Act(from + " LoginFB");
+		Assert.True(FB.IsLoggedIn);
+		Assert.Equal(1000, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("Main Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Job3_GuestLoadsTheCasinoTheme()
+	{
+		Host.Act("LoginScene Guest");
+		Assert.Equal("Casino Theme", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Job4_LoggedInPlayerShowsWithNameAndPicture()
+	{
+		Host.Act("LoginScene LoginFB");
+		Host.Act("frames 1 0.1");
+		Assert.Equal("Ada Lovelace", Text("FBUsername"));
+		Assert.NotNull(Named("FBImage").GetComponent<Image>().sprite);
+	}
+
+	[Fact]
+	public void Job5And6_BonusPanelOpensEveryThreeHoursAndCollectingPaysTheRankReward()
+	{
+		Host.Act("frames 2 3600");
+		Assert.False(Named("bonusCoin").active);
+		Host.Act("frames 1 3600");
+		Assert.True(Named("bonusCoin").active);
+		Assert.Contains("Playing dailyRewardSound", log.ToString());
+		Host.Act("frames 1 60");
+		Assert.Equal(0, Fb.bonuscoinTimer);
+		Host.Act("ReskinUI RecieveBonusCoin");
+		Assert.False(Named("bonusCoin").active);
+		Assert.Equal(5000, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("5000", Text("GUIManagerCoins"));
+		Host.Act("frames 1 60");
+		Host.Quit();
+		Assert.Equal(60, PlayerPrefs.GetFloat("BonusCoinTimer"));
+	}
+
+	[Fact]
+	public void Jobs7And8And11_SettingsTopAndBackButtonsSwitchPanelsAndFillTheLeaderboard()
+	{
+		Host.Act("ReskinUI SettingsButton");
+		Assert.True(Named("settingsPanel").active);
+		Assert.Equal("1. " + PlayerPrefs.GetString("Username") + " 0", Text("Row1"));
+		Host.Act("ReskinUI LoginFB");
+		Host.Act("ReskinUI TopButton");
+		Assert.True(Named("top10").active);
+		Assert.False(Named("optionsPanel").active);
+		Assert.Equal("1. Ada Lovelace 1000", Text("Row1"));
+		Host.Act("ReskinUI BackButton");
+		Assert.True(Named("optionsPanel").active);
+		Assert.False(Named("top10").active);
+		Host.Act("ReskinUI TopButton");
+		Host.Act("ReskinUI SettingsButton");
+		Assert.False(Named("settingsPanel").active);
+		Assert.True(Named("optionsPanel").active);
+	}
+
+	[Fact]
+	public void Job9_RankShowsNameAndReward()
+	{
+		Host.Act("ReskinUI RankButton");
+		Assert.True(Named("profileRank").active);
+		Assert.Equal("Silver", Text("userRank"));
+		Assert.Equal("You recieve 5000 coins / 3hr", Text("coinsPer3Hour"));
+	}
+
+	[Fact]
+	public void Job10_RedeemAddsTheProductsCoinsOnce()
+	{
+		Host.Act("ReskinUI ReedemPanel");
+		Assert.True(Named("redeemPanel").active);
+		Host.Act("type LUCKY10K");
+		Host.Act("ReskinUI RedeemButton");
+		Assert.Equal(10000, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal("10000", Text("GUIManagerCoins"));
+		Host.Act("ReskinUI RedeemButton");
+		Host.Act("type FREESPIN");
+		Host.Act("ReskinUI RedeemButton");
+		Assert.Equal(10000, Game.noOfCoinsLeft);
+		Assert.Contains("Redeemed product ID: free_spin", log.ToString());
+	}
+
+	[Fact]
+	public void Job12_BonusWinAsksForLoginThenSharesTheHighScore()
+	{
+		Host.Act("ReskinUI BonusRounWin 250 coins");
+		Assert.True(Named("bonusWinningsPanel").active);
+		Assert.Equal("250 coins", Text("bonuswinsText"));
+		Assert.True(FB.IsLoggedIn);
+		Host.Act("ReskinUI BonusRounWin 250 coins");
+		Assert.Contains("I am a billionaire 1000 on this game!", log.ToString());
+	}
+
+	[Fact]
+	public void Jobs14And15And16_TogglesMuteMusicAndSoundsAndBuyPlaysTheTap()
+	{
+		Host.Act("ReskinUI MusicToggle off");
+		Assert.True(Muted("BackgroundMusic"));
+		Host.Act("ReskinUI MusicToggle on");
+		Assert.False(Muted("BackgroundMusic"));
+		Host.Act("ReskinUI SoundToggle off");
+		Assert.True(Muted("buttonTapSound") && Muted("dailyRewardSound"));
+		Host.Act("ReskinUI SoundToggle on");
+		Assert.False(Muted("buttonTapSound") || Muted("dailyRewardSound"));
+		Host.Act("ReskinUI BuyMoreCoins");
+		Assert.Contains("Playing buttonTapSound", log.ToString());
+	}
+
+	[Fact]
+	public void DeclinedLoginKeepsTheGuestNameAndStillAddsCoins()
+	{
+		Environment.SetEnvironmentVariable("FB_USER_NAME", null);
+		Host.Act("LoginScene Guest");
+		Host.Act("ReskinUI LoginFB");
+		Assert.False(FB.IsLoggedIn);
+		Assert.Equal(PlayerPrefs.GetString("Username"), Text("FBUsername"));
+		Assert.Equal(1000, Game.noOfCoinsLeft);
+	}
+
+	[Fact]
+	public void TheMainMenuShowsCoinsThroughMainScreen()
+	{
+		Host.Act("LoginScene LoginFB");
+		Host.Act("type WELCOME");
+		Host.Act("ReskinUI RedeemButton");
+		Assert.Equal("2000", Text("MainScreenCoins"));
+		Assert.Null(Text("GUIManagerCoins"));
+	}
+
+	[Fact]
+	public void HighScoreOnlyRises()
+	{
+		Game.noOfCoinsLeft = 2000;
+		Game.SaveGameSettings();
+		Game.noOfCoinsLeft = 500;
+		Game.SaveGameSettings();
+		Assert.Equal(500, PlayerPrefs.GetInt("Coins"));
+		Assert.Equal(2000, PlayerPrefs.GetInt("HighScore"));
+	}
+}
