@@ -67,7 +67,7 @@ public static class Host
 		SendAll("Update");
 	}
 
-	static GameObject Named(string name) => GameObject.all.Find(g => g.name == name);
+	public static GameObject Named(string name) => GameObject.all.Find(g => g.name == name);
 
 	// Plays one action, then a frame, as Unity runs one between any two presses, and prints the level and coins.
 	public static void Act(string line)

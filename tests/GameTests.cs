@@ -21,9 +21,8 @@ public class GameTests
 		Host.Build();
 	}
 
-	static GameObject Named(string name) => GameObject.all.Find(g => g.name == name);
-	static string Text(string name) => Named(name).GetComponent<Text>().text;
-	static bool Muted(string name) => Named(name).GetComponent<AudioSource>().mute;
+	static string Text(string name) => Host.Named(name).GetComponent<Text>().text;
+	static bool Muted(string name) => Host.Named(name).GetComponent<AudioSource>().mute;
 	static FacebookManager Fb => (FacebookManager)UnityEngine.Object.FindObjectOfType(typeof(FacebookManager));
 
 	[Fact]
@@ -64,21 +63,21 @@ public class GameTests
 		Host.Act("LoginScene LoginFB");
 		Host.Act("frames 1 0.1");
 		Assert.Equal("Ada Lovelace", Text("FBUsername"));
-		Assert.NotNull(Named("FBImage").GetComponent<Image>().sprite);
+		Assert.NotNull(Host.Named("FBImage").GetComponent<Image>().sprite);
 	}
 
 	[Fact]
 	public void Job5And6_BonusPanelOpensEveryThreeHoursAndCollectingPaysTheRankReward()
 	{
 		Host.Act("frames 2 3600");
-		Assert.False(Named("bonusCoin").active);
+		Assert.False(Host.Named("bonusCoin").active);
 		Host.Act("frames 1 3600");
-		Assert.True(Named("bonusCoin").active);
+		Assert.True(Host.Named("bonusCoin").active);
 		Assert.Contains("Playing dailyRewardSound", log.ToString());
 		Host.Act("frames 1 60");
 		Assert.Equal(0, Fb.bonuscoinTimer);
 		Host.Act("ReskinUI RecieveBonusCoin");
-		Assert.False(Named("bonusCoin").active);
+		Assert.False(Host.Named("bonusCoin").active);
 		Assert.Equal(5000, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal("5000", Text("GUIManagerCoins"));
 		Host.Act("frames 1 60");
@@ -90,27 +89,27 @@ public class GameTests
 	public void Jobs7And8And11_SettingsTopAndBackButtonsSwitchPanelsAndFillTheLeaderboard()
 	{
 		Host.Act("ReskinUI SettingsButton");
-		Assert.True(Named("settingsPanel").active);
+		Assert.True(Host.Named("settingsPanel").active);
 		Assert.Equal("1. " + PlayerPrefs.GetString("Username") + " 0", Text("Row1"));
 		Host.Act("ReskinUI LoginFB");
 		Host.Act("ReskinUI TopButton");
-		Assert.True(Named("top10").active);
-		Assert.False(Named("optionsPanel").active);
+		Assert.True(Host.Named("top10").active);
+		Assert.False(Host.Named("optionsPanel").active);
 		Assert.Equal("1. Ada Lovelace 1000", Text("Row1"));
 		Host.Act("ReskinUI BackButton");
-		Assert.True(Named("optionsPanel").active);
-		Assert.False(Named("top10").active);
+		Assert.True(Host.Named("optionsPanel").active);
+		Assert.False(Host.Named("top10").active);
 		Host.Act("ReskinUI TopButton");
 		Host.Act("ReskinUI SettingsButton");
-		Assert.False(Named("settingsPanel").active);
-		Assert.True(Named("optionsPanel").active);
+		Assert.False(Host.Named("settingsPanel").active);
+		Assert.True(Host.Named("optionsPanel").active);
 	}
 
 	[Fact]
 	public void Job9_RankShowsNameAndReward()
 	{
 		Host.Act("ReskinUI RankButton");
-		Assert.True(Named("profileRank").active);
+		Assert.True(Host.Named("profileRank").active);
 		Assert.Equal("Silver", Text("userRank"));
 		Assert.Equal("You recieve 5000 coins / 3hr", Text("coinsPer3Hour"));
 	}
@@ -119,7 +118,7 @@ public class GameTests
 	public void Job10_RedeemAddsTheProductsCoinsOnce()
 	{
 		Host.Act("ReskinUI ReedemPanel");
-		Assert.True(Named("redeemPanel").active);
+		Assert.True(Host.Named("redeemPanel").active);
 		Host.Act("type LUCKY10K");
 		Host.Act("ReskinUI RedeemButton");
 		Assert.Equal(10000, PlayerPrefs.GetInt("Coins"));
@@ -135,7 +134,7 @@ public class GameTests
 	public void Job12_BonusWinAsksForLoginThenSharesTheHighScore()
 	{
 		Host.Act("ReskinUI BonusRounWin 250 coins");
-		Assert.True(Named("bonusWinningsPanel").active);
+		Assert.True(Host.Named("bonusWinningsPanel").active);
 		Assert.Equal("250 coins", Text("bonuswinsText"));
 		Assert.True(FB.IsLoggedIn);
 		Host.Act("ReskinUI BonusRounWin 250 coins");
