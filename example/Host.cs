@@ -103,7 +103,6 @@ public static class Host
 		Console.WriteLine("level " + Application.loadedLevelName + ", coins " + Game.noOfCoinsLeft);
 	}
 
-	// Ends play: OnApplicationQuit on all objects, then PlayerPrefs saved for the next start.
 	public static void Quit()
 	{
 		SendAll("OnApplicationQuit");

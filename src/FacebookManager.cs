@@ -50,15 +50,20 @@ public class FacebookManager : MonoBehaviour
 
     public void Login()
     {
-        FB.Login(string.Empty);
-        // The 1000-coin reward is added when login is requested.
-        Game.noOfCoinsLeft += 1000;
-        Game.SaveGameSettings();
+        FB.Login(string.Empty, result =>
+        {
+            // The 1000-coin reward is added when a login succeeds, once a session.
+            if (FB.IsLoggedIn && !userLogged)
+            {
+                Game.noOfCoinsLeft += 1000;
+                Game.SaveGameSettings();
+            }
+        });
     }
     void GetUserName(FBResult result)
     {
         var dict = Facebook.MiniJSON.Json.Deserialize(result.Text) as IDictionary;
-        userName = dict["name"].ToString();
+        userName = dict?["name"]?.ToString();
     }
     public void ShareScore()
     {
@@ -97,6 +102,7 @@ public class FacebookManager : MonoBehaviour
 
         if (FB.IsLoggedIn && !userImageLoaded)
         {
+            userImageLoaded = true;
             StartCoroutine(UserImage());
         }
 

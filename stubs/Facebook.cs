@@ -25,17 +25,20 @@ public static class FB
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity) => onInitComplete();
 
-	public static void Login(string scope)
+	public static void Login(string scope, FacebookDelegate callback)
 	{
 		string name = Environment.GetEnvironmentVariable("FB_USER_NAME");
 		if (string.IsNullOrEmpty(name))
 		{
 			Console.WriteLine("FB.Login declined: FB_USER_NAME is not set");
-			return;
 		}
-		userName = name;
-		UserId = Uri.EscapeDataString(name);
-		IsLoggedIn = true;
+		else
+		{
+			userName = name;
+			UserId = Uri.EscapeDataString(name);
+			IsLoggedIn = true;
+		}
+		callback(new FBResult(name));
 	}
 
 	// Answers "/me?fields=name", the one Graph query that the game makes.

@@ -6,7 +6,6 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test plays the scene that the host builds, through the host's actions.
 public class GameTests
 {
 	readonly StringWriter log = new StringWriter();
@@ -46,8 +45,9 @@ public class GameTests
 		Assert.Contains("Analytics screen: Login", log.ToString());
 		Host.Act(from + " LoginFB");
 		Assert.True(FB.IsLoggedIn);
-		Assert.Equal(1000, PlayerPrefs.GetInt("Coins"));
 		Assert.Equal("Main Menu", Application.loadedLevelName);
+		Host.Act(from + " LoginFB");
+		Assert.Equal(1000, PlayerPrefs.GetInt("Coins"));
 	}
 
 	[Fact]
@@ -157,14 +157,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void DeclinedLoginKeepsTheGuestNameAndStillAddsCoins()
+	public void DeclinedLoginKeepsTheGuestNameAndAddsNoCoins()
 	{
 		Environment.SetEnvironmentVariable("FB_USER_NAME", null);
 		Host.Act("LoginScene Guest");
 		Host.Act("ReskinUI LoginFB");
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal(PlayerPrefs.GetString("Username"), Text("FBUsername"));
-		Assert.Equal(1000, Game.noOfCoinsLeft);
+		Assert.Equal(0, Game.noOfCoinsLeft);
 	}
 
 	[Fact]
