@@ -25,7 +25,7 @@ public class GameTests
 	static FacebookManager Fb => (FacebookManager)UnityEngine.Object.FindObjectOfType(typeof(FacebookManager));
 
 	[Fact]
-	public void Job1_StartInitsFacebookKeepsOneGuestNameAndResumesTheTimer()
+	public void StartInitsFacebookKeepsOneGuestNameAndResumesTheTimer()
 	{
 		Assert.Contains("FB.Init completed", log.ToString());
 		string guest = PlayerPrefs.GetString("Username");
@@ -40,7 +40,7 @@ public class GameTests
 	[Theory]
 	[InlineData("LoginScene")]
 	[InlineData("ReskinUI")]
-	public void Jobs2And13_LoginAddsCoinsAndMovesOnToTheMainMenu(string from)
+	public void LoginAddsCoinsAndMovesOnToTheMainMenu(string from)
 	{
 		Assert.Contains("Analytics screen: Login", log.ToString());
 		Host.Act(from + " LoginFB");
@@ -51,14 +51,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job3_GuestLoadsTheCasinoTheme()
+	public void GuestLoadsTheCasinoTheme()
 	{
 		Host.Act("LoginScene Guest");
 		Assert.Equal("Casino Theme", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void Job4_LoggedInPlayerShowsWithNameAndPicture()
+	public void LoggedInPlayerShowsWithNameAndPicture()
 	{
 		Host.Act("LoginScene LoginFB");
 		Host.Act("frames 1 0.1");
@@ -67,7 +67,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job5And6_BonusPanelOpensEveryThreeHoursAndCollectingPaysTheRankReward()
+	public void BonusPanelOpensEveryThreeHoursAndCollectingPaysTheRankReward()
 	{
 		Host.Act("frames 2 3600");
 		Assert.False(Host.Named("bonusCoin").active);
@@ -86,7 +86,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Jobs7And8And11_SettingsTopAndBackButtonsSwitchPanelsAndFillTheLeaderboard()
+	public void SettingsTopAndBackButtonsSwitchPanelsAndFillTheLeaderboard()
 	{
 		Host.Act("ReskinUI SettingsButton");
 		Assert.True(Host.Named("settingsPanel").active);
@@ -106,7 +106,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job9_RankShowsNameAndReward()
+	public void RankShowsNameAndReward()
 	{
 		Host.Act("ReskinUI RankButton");
 		Assert.True(Host.Named("profileRank").active);
@@ -115,7 +115,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job10_RedeemAddsTheProductsCoinsOnce()
+	public void RedeemAddsTheProductsCoinsOnce()
 	{
 		Host.Act("ReskinUI ReedemPanel");
 		Assert.True(Host.Named("redeemPanel").active);
@@ -131,7 +131,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job12_BonusWinAsksForLoginThenSharesTheHighScore()
+	public void BonusWinAsksForLoginThenSharesTheHighScore()
 	{
 		Host.Act("ReskinUI BonusRounWin 250 coins");
 		Assert.True(Host.Named("bonusWinningsPanel").active);
@@ -142,7 +142,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Jobs14And15And16_TogglesMuteMusicAndSoundsAndBuyPlaysTheTap()
+	public void TogglesMuteMusicAndSoundsAndBuyPlaysTheTap()
 	{
 		Host.Act("ReskinUI MusicToggle off");
 		Assert.True(Muted("BackgroundMusic"));
