@@ -123,14 +123,12 @@ public class FacebookManager : MonoBehaviour
     }
     IEnumerator UserImage()
     {
-        WWW url = new WWW("https://graph.facebook.com/" + FB.UserId.ToString() + "/picture?type=large");
+        WWW url = new WWW("https://graph.facebook.com/" + FB.UserId + "/picture?type=large");
         Texture2D profilePic = new Texture2D(128, 128, TextureFormat.DXT1, false);
         yield return url;
         url.LoadImageIntoTexture(profilePic);
         // The rect spans the whole loaded texture, and the pivot is centred.
         FB_Pic = Sprite.Create(profilePic, new Rect(0, 0, profilePic.width, profilePic.height), new Vector2(0.5f, 0.5f));
-        userImageLoaded = true;
-
     }
     public void FacebookUI()
     {
