@@ -57,7 +57,7 @@ public class ReskinUI : MonoBehaviour {
 		}
 		// The settings panel toggles, but the subpanels always reset to options, so reopening
 		// lands on options.
-		settingsPanel.SetActive(!settingsPanel.gameObject.active);
+		settingsPanel.SetActive(!settingsPanel.active);
 		optionsPanel.SetActive(true);
 		top10.SetActive(false);
 		profileRank.SetActive(false);
@@ -122,7 +122,7 @@ public class ReskinUI : MonoBehaviour {
 		{
 			SoundFxManager.instance.dailyRewardSound.Play();
 		}
-		bonusCoin.SetActive(!bonusCoin.gameObject.active);
+		bonusCoin.SetActive(!bonusCoin.active);
 
 	}
 	

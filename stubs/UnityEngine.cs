@@ -34,8 +34,6 @@ namespace UnityEngine
 			all.Add(this);
 		}
 
-		public GameObject gameObject => this;
-
 		public void SetActive(bool value) => active = value;
 
 		public static GameObject Find(string name) => all.Find(g => g.active && g.name == name);
